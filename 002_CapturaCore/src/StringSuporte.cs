@@ -1,0 +1,54 @@
+namespace Captura.Core
+{
+    using System;
+
+    public class StringSuporte
+    {
+
+        /// <summary>
+        /// Embedded quotes are doubled before trimming, and the result is wrapped in single quotes.
+        /// A null argument throws.
+        /// </summary>
+        public static string Plic(string argumento)
+        {
+            return "'" + argumento.Replace("'", "''").Trim() + "'";
+        }
+
+        public static string ExtraiNomeArquivo(string nomeArqCompleto)
+        {
+            int posicao;
+            int re3;
+            re3 = 1;
+            // The search starts at index 1, so only text after the last backslash remains, e.g.
+            // "C:\a\b.txt" gives "b.txt".
+            posicao = nomeArqCompleto.IndexOf("\\", re3);
+            while (posicao != -1)
+            {
+                re3 = posicao + 1;
+                posicao = nomeArqCompleto.IndexOf("\\", re3);
+            }
+            return nomeArqCompleto.Substring(re3);
+
+        }
+
+        internal static string DateTime(System.DateTime data)
+        {
+            string retorno = String.Empty;
+            // en-US fixes the date separators whatever the machine's culture is.
+            System.Globalization.CultureInfo culture = new System.Globalization.CultureInfo("en-US");
+
+            if (Configuracoes.PegaTipoDB() == "ACCESS")
+            {
+                retorno = "#" + data.ToString(culture) + "#";
+            }
+            else
+            {
+                retorno = "'" + data.ToString("yyyy/MM/dd hh:mm:ss", culture) + "'";
+            }
+
+
+            return retorno;
+        }
+
+    }
+}
