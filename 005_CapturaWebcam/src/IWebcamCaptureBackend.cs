@@ -3,7 +3,7 @@ using System.Drawing;
 
 namespace Captura.Webcam
 {
-    internal interface IWebcamCaptureBackend : IDisposable
+    public interface IWebcamCaptureBackend : IDisposable
     {
         Size Size { get; }
 

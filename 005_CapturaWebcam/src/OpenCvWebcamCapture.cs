@@ -2,10 +2,11 @@ using System;
 using System.Drawing;
 using Captura.Windows.Gdi;
 using OpenCvSharp;
+using Size = System.Drawing.Size;
 
 namespace Captura.Webcam
 {
-    internal class OpenCvWebcamCapture : IWebcamCaptureBackend
+    public class OpenCvWebcamCapture : IWebcamCaptureBackend
     {
         private readonly Filter _filter;
         private VideoCapture _capture;

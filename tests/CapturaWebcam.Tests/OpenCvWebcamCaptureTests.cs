@@ -1,0 +1,45 @@
+using System;
+using System.Drawing;
+using Captura.Webcam;
+using Xunit;
+
+namespace CapturaWebcam.Tests
+{
+    // No camera exists on the test machine, and MSMF and DirectShow are Windows capture APIs.
+    public class OpenCvWebcamCaptureTests
+    {
+        const string CannotOpen = "摄像头无法打开，可能被其它程序占用或驱动不支持。";
+
+        [Fact]
+        public void StartPreviewEndsInTheCannotOpenError()
+        {
+            using IWebcamCaptureBackend capture = new OpenCvWebcamCapture(new Filter(0));
+
+            var error = Assert.Throws<InvalidOperationException>(capture.StartPreview);
+
+            Assert.Equal(CannotOpen, error.Message);
+            Assert.Equal(new Size(640, 480), capture.Size);
+        }
+
+        [Fact]
+        public void GetFrameEndsInTheCannotOpenErrorAndKeepsTheSize()
+        {
+            using var capture = new OpenCvWebcamCapture(new Filter(0));
+
+            var error = Assert.Throws<InvalidOperationException>(() => capture.GetFrame(null));
+
+            Assert.Equal(CannotOpen, error.Message);
+
+            Assert.Equal(new Size(640, 480), capture.Size);
+        }
+
+        [Fact]
+        public void DisposeWithNothingOpenIsAllowedTwice()
+        {
+            var capture = new OpenCvWebcamCapture(new Filter(0));
+
+            capture.Dispose();
+            capture.Dispose();
+        }
+    }
+}
