@@ -1,4 +1,5 @@
 namespace Captura.Core.hipocrates {
+    using Captura.Core.frontend;
     using System.Web.Services;
     using System.Web.Services.Protocols;
     using System.Xml.Serialization;
