@@ -283,6 +283,10 @@ namespace Captura.Core
                     return true;
                 }
             }
+            catch (ConfigurationErrorsException)
+            {
+                throw;
+            }
             catch (ConfigurationException)
             {
                 throw new ConfigurationErrorsException(String.Format(CONFIGURATION_NOT_FOUND_MDAC, "Microsoft\\DataAcess"));

@@ -18,9 +18,9 @@ namespace Captura.Core
         {
             int posicao;
             int re3;
-            re3 = 1;
-            // The search starts at index 1, so only text after the last backslash remains, e.g.
-            // "C:\a\b.txt" gives "b.txt".
+            re3 = 0;
+            // Only text after the last backslash remains, e.g. "C:\a\b.txt" gives "b.txt"; a name
+            // without one is returned whole.
             posicao = nomeArqCompleto.IndexOf("\\", re3);
             while (posicao != -1)
             {

@@ -74,12 +74,16 @@ namespace Captura.Core.Services
         #endregion
 
         /// <summary>
-        /// Only ListaObtida is exposed; in DataSet mode the result stays in _dataSetObtido and this
-        /// property returns null.
+        /// Only the property matching the chosen format is filled; the other stays null.
         /// </summary>
         public List<Docs> ListaObtida
         {
             get { return this._listaObtida; }
+        }
+
+        public DataSet DataSetObtido
+        {
+            get { return this._dataSetObtido; }
         }
 
        
