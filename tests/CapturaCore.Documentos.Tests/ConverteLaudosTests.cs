@@ -53,8 +53,8 @@ namespace Captura.Core.Tests
             converte.ProgressStatus = progresso;
 
             // só o documento que falta mostra mensagem; exportar de novo substitui os arquivos
-            Assert.Equal(1, Ambiente.FecharMensagens(() => new CommandHandler().Run(converte)));
-            Assert.Equal(1, Ambiente.FecharMensagens(() => new CommandHandler().Run(converte)));
+            Assert.Single(Ambiente.FecharMensagens(() => new CommandHandler().Run(converte)));
+            Assert.Single(Ambiente.FecharMensagens(() => new CommandHandler().Run(converte)));
 
             Assert.Equal(new[] { nomeRE, nomeRP }, Directory.GetFiles(destino).Select(Path.GetFileName).OrderBy(n => n).ToArray());
             Assert.Equal(1, Laudos.AbrirPdf(Path.Combine(destino, nomeRE)).PageCount);

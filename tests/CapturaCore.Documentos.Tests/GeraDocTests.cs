@@ -19,7 +19,7 @@ namespace Captura.Core.Tests
         static string Gera(Usuario usuario, Docs doc, out GeraDoc gera)
         {
             GeraDoc g = gera = new GeraDoc(usuario, Laudos.App);
-            Assert.Equal(0, Ambiente.FecharMensagens(() => g.CriaDocumento(doc)));
+            Assert.Empty(Ambiente.FecharMensagens(() => g.CriaDocumento(doc)));
             return File.Exists(g.NomeArquivo) ? File.ReadAllText(g.NomeArquivo, Encoding.GetEncoding(28591)) : null;
         }
 

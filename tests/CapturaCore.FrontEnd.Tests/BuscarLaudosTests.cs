@@ -57,27 +57,7 @@ namespace Captura.Core.FrontEnd.Tests
         /// <summary>Runs the command as a caller does, closing and returning "caption: text" of each message box it shows.</summary>
         private List<string> Rodar(Command comando)
         {
-            List<string> mensagens = new List<string>();
-            FieldInfo texto = typeof(MessageBox).GetNestedType("MessageBoxForm", BindingFlags.NonPublic).GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
-            Timer timer = new Timer { Interval = 200 };
-            timer.Tick += delegate
-            {
-                foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
-                {
-                    mensagens.Add(f.Text + ": " + texto.GetValue(f));
-                    f.BeginInvoke(new MethodInvoker(f.Close));
-                }
-            };
-            timer.Start();
-            try
-            {
-                _core.Run(comando);
-            }
-            finally
-            {
-                timer.Dispose();
-            }
-            return mensagens.Distinct().ToList();
+            return Ambiente.FecharMensagens(() => _core.Run(comando));
         }
 
         private List<string> Buscar(string senha, Label status, ProgressBar progresso)

@@ -91,11 +91,14 @@ namespace Captura.Core.Tests
 
         /// <summary>
         /// Executa a ação fechando cada MessageBox (ou outro formulário) que ela abrir; devolve
-        /// quantos foram fechados.
+        /// "título: texto" de cada um (o texto é um campo interno da MessageBox do Mono).
         /// </summary>
-        public static int FecharMensagens(Action acao)
+        public static System.Collections.Generic.List<string> FecharMensagens(Action acao)
         {
+            System.Reflection.FieldInfo texto = typeof(MessageBox).GetNestedType("MessageBoxForm", System.Reflection.BindingFlags.NonPublic)
+                .GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
             System.Collections.Generic.List<Form> fechados = new System.Collections.Generic.List<Form>();
+            System.Collections.Generic.List<string> mensagens = new System.Collections.Generic.List<string>();
             using (new System.Threading.Timer(delegate
             {
                 lock (fechados)
@@ -107,6 +110,7 @@ namespace Captura.Core.Tests
                             if (!fechados.Contains(f) && f.IsHandleCreated)
                             {
                                 fechados.Add(f);
+                                mensagens.Add(f.Text + ": " + texto.GetValue(f));
                                 f.BeginInvoke(new MethodInvoker(f.Close));
                             }
                         }
@@ -117,7 +121,7 @@ namespace Captura.Core.Tests
             {
                 acao();
             }
-            lock (fechados) { return fechados.Count; }
+            lock (fechados) { return mensagens; }
         }
     }
 }
