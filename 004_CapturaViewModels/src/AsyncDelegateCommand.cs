@@ -12,8 +12,8 @@ namespace Captura
 
         public AsyncDelegateCommand(Func<Task> Action, Func<bool> CanExecute)
         {
-            _action = Action ?? throw new ArgumentNullException(nameof(Action));
-            _canExecute = CanExecute ?? throw new ArgumentNullException(nameof(CanExecute));
+            _action = Action;
+            _canExecute = CanExecute;
         }
 
         public event EventHandler CanExecuteChanged;

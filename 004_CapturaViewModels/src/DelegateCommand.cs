@@ -11,7 +11,7 @@ namespace Captura
 
         public DelegateCommand(Action Action, bool CanExecute)
         {
-            _action = Action ?? throw new ArgumentNullException(nameof(Action));
+            _action = Action;
             _canExecute = CanExecute;
         }
 

@@ -4,6 +4,7 @@
 // not drawn; fonts DejaVu Sans and DejaVu Sans Mono, from Debian's fonts-dejavu-core). It accepts no
 // licence key, so, like the unlicensed product, every page carries an evaluation notice.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Text;
@@ -34,16 +35,14 @@ namespace ExpertPdf.HtmlToPdf
 
     public class PdfConverter
     {
-        public const string AvisoAvaliacao = "Evaluation version: this PDF was made by an unlicensed HTML to PDF converter.";
+        const string AvisoAvaliacao = "Evaluation version: this PDF was made by an unlicensed HTML to PDF converter.";
         const char QuebraPagina = '\f';
 
-        readonly XSize _pagina;
+        readonly XSize _pagina = PageSizeConverter.ToSize(PageSize.A4);
 
-        /// <summary>Page size in points; 0 takes the A4 size.</summary>
+        /// <summary>The page is always A4 (the only caller passes 0, 0).</summary>
         public PdfConverter(int pageWidth, int pageHeight)
         {
-            XSize a4 = PageSizeConverter.ToSize(PageSize.A4);
-            _pagina = new XSize(pageWidth > 0 ? pageWidth : a4.Width, pageHeight > 0 ? pageHeight : a4.Height);
             PdfDocumentOptions = new PdfDocumentOptions();
         }
 
@@ -53,14 +52,10 @@ namespace ExpertPdf.HtmlToPdf
         /// <summary>Kept, but no key is ever accepted: the output stays an evaluation copy.</summary>
         public string LicenseKey { get; set; }
 
-        /// <summary>Reads the HTML file at Url (a path or a file: URI) and returns the PDF of its text.</summary>
+        /// <summary>Reads the HTML file at the path Url (Latin-1, as GeraDoc writes it) and returns the PDF of its text.</summary>
         public byte[] GetPdfBytesFromUrl(string Url)
         {
-            string caminho = Url.StartsWith("file:", StringComparison.OrdinalIgnoreCase) ? new Uri(Url).LocalPath : Url;
-            byte[] bytes = File.ReadAllBytes(caminho);
-            Match charset = Regex.Match(Encoding.ASCII.GetString(bytes), @"charset\s*=\s*[""']?([\w-]+)", RegexOptions.IgnoreCase);
-            Encoding codificacao = charset.Success ? Encoding.GetEncoding(charset.Groups[1].Value) : Encoding.GetEncoding(28591);
-            return GeraPdf(TextoDoHtml(codificacao.GetString(bytes)));
+            return GeraPdf(TextoDoHtml(File.ReadAllText(Url, Encoding.GetEncoding(28591))));
         }
 
         /// <summary>Text of the page: head, style and script dropped, block tags as line breaks,
@@ -138,7 +133,7 @@ namespace ExpertPdf.HtmlToPdf
         }
 
         /// <summary>Wraps each line to the width, at a space where one fits.</summary>
-        static System.Collections.Generic.IEnumerable<string> Quebra(string[] linhas, XFont fonte, double largura)
+        static IEnumerable<string> Quebra(string[] linhas, XFont fonte, double largura)
         {
             var medida = XGraphics.CreateMeasureContext(new XSize(largura, 100), XGraphicsUnit.Point, XPageDirection.Downwards);
             foreach (string original in linhas)

@@ -1,11 +1,10 @@
 // Stand-in for the commercial PDF toolkit (namespace Gnostice.PDFOne), which no package registry serves.
 // Only the members GeraDoc uses. It loads a PDF, stamps header and footer images on the pages given
-// ("1-3", "2", "1,4-5") and saves it, through PdfSharpCore. It accepts no licence key, so, like the
+// ("1-N") and saves it, through PdfSharpCore. It accepts no licence key, so, like the
 // unlicensed product, every saved page carries an evaluation notice (font DejaVu Sans, from Debian's
 // fonts-dejavu-core).
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
 using MigraDocCore.DocumentObjectModel.MigraDoc.DocumentObjectModel.Shapes;
 using PdfSharpCore.Drawing;
@@ -28,7 +27,7 @@ namespace Gnostice.PDFOne
 
     public class PDFDocument
     {
-        public const string AvisoAvaliacao = "Evaluation version: stamped by an unlicensed PDF toolkit.";
+        const string AvisoAvaliacao = "Evaluation version: stamped by an unlicensed PDF toolkit.";
 
         PdfDocument _documento;
         readonly List<Carimbo> _carimbos = new List<Carimbo>();
@@ -45,7 +44,6 @@ namespace Gnostice.PDFOne
         {
         }
 
-        /// <summary>Opens the saved file in the system's viewer when true.</summary>
         public bool OpenAfterCreate { get; set; }
 
         public void Load(string FileName)
@@ -97,8 +95,6 @@ namespace Gnostice.PDFOne
                 }
             }
             _documento.Save(FileName);
-            if (OpenAfterCreate)
-                Process.Start(new ProcessStartInfo(FileName) { UseShellExecute = true });
         }
 
         public void Close()
@@ -107,18 +103,11 @@ namespace Gnostice.PDFOne
             _documento = null;
         }
 
-        /// <summary>True when the 1-based page is in a range such as "1-3", "2" or "1,4-5".</summary>
+        /// <summary>True when the 1-based page is in the range "de-ate".</summary>
         static bool NaFaixa(string Paginas, int pagina)
         {
-            foreach (string parte in Paginas.Split(','))
-            {
-                string[] limites = parte.Split('-');
-                int de = int.Parse(limites[0].Trim());
-                int ate = limites.Length > 1 ? int.Parse(limites[1].Trim()) : de;
-                if (pagina >= de && pagina <= ate)
-                    return true;
-            }
-            return false;
+            string[] limites = Paginas.Split('-');
+            return pagina >= int.Parse(limites[0]) && pagina <= int.Parse(limites[1]);
         }
     }
 }

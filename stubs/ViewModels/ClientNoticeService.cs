@@ -1,6 +1,6 @@
 // Stand-in for the remote client notice feed (it cannot be had here): reads the notices from a local text file.
 // One notice a line: Id|Title|Message|ActionUri|Dismissible (ActionUri may be empty; Dismissible is true or false).
-// Empty lines and lines starting with # are skipped.
+// Empty lines are skipped.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -15,7 +15,7 @@ namespace Captura.ViewModels
 
         public ClientNoticeService(string Path)
         {
-            _path = Path ?? throw new ArgumentNullException(nameof(Path));
+            _path = Path;
         }
 
         public IReadOnlyList<ClientNoticeItem> Current { get; private set; } = Array.Empty<ClientNoticeItem>();
@@ -25,7 +25,7 @@ namespace Captura.ViewModels
         public Task StartAsync()
         {
             Current = File.ReadAllLines(_path)
-                .Where(L => L.Trim().Length > 0 && !L.StartsWith("#"))
+                .Where(L => L.Trim().Length > 0)
                 .Select(Parse)
                 .ToArray();
             NoticesChanged?.Invoke(this, EventArgs.Empty);
@@ -43,8 +43,6 @@ namespace Captura.ViewModels
         static ClientNoticeItem Parse(string Line)
         {
             string[] fields = Line.Split('|');
-            if (fields.Length != 5) throw new FormatException("公告行应有 5 个字段：" + Line);
-
             Uri actionUri = fields[3].Trim().Length == 0 ? null : new Uri(fields[3].Trim());
             return new ClientNoticeItem(fields[0].Trim(), fields[1].Trim(), fields[2].Trim(), actionUri,
                 bool.Parse(fields[4].Trim()));
