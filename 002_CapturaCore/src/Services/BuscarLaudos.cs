@@ -137,8 +137,8 @@ namespace Captura.Core.Services
                 senha = _senha;
                 ObterUsuario cmdObterUsuario = new ObterUsuario(_chave);
                 ch.Run(cmdObterUsuario);
-                // An empty login means no local user for the key, so nothing is logged or shown.
-                if (cmdObterUsuario.Usuario.Login == string.Empty)
+                // No local user for the key (or an empty login), so nothing is logged or shown.
+                if (cmdObterUsuario.Usuario == null || cmdObterUsuario.Usuario.Login == string.Empty)
                     return;
                 login = cmdObterUsuario.Usuario.Login;
                 state = cmdObterUsuario.Usuario.Estado;
