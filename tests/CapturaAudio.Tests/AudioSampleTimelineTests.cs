@@ -7,17 +7,7 @@ namespace CapturaAudio.Tests
     public class AudioSampleTimelineTests
     {
         [Fact]
-        public void VideoFramesMapToWholeBlocksOfPcmBytes()
-        {
-            var timeline = new AudioSampleTimeline(30, new WaveFormat(44100, 16, 2));
-
-            Assert.Equal(182280, timeline.GetTargetByteCount(31));
-            Assert.Equal(0, timeline.GetTargetByteCount(0));
-            Assert.Equal(176400, timeline.GetAlignedByteCount(TimeSpan.FromSeconds(1)));
-        }
-
-        [Fact]
-        public void BothConversionsRoundDownToAWholeBlock()
+        public void VideoFramesAndTimeMapToWholeBlocksOfPcmBytes()
         {
             // 88200 bytes/s in 4-byte blocks.
             var timeline = new AudioSampleTimeline(24, new WaveFormat(22050, 16, 2));

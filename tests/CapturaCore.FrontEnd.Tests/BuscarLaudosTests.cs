@@ -13,8 +13,8 @@ using Xunit;
 namespace Captura.Core.FrontEnd.Tests
 {
     /// <summary>
-    /// Runs the web service stand-in (stubs/frontend, built with these tests) on port 8089, the
-    /// port of the client's default URL, over the sample data shipped with it.
+    /// Roda o substituto do serviço web (stubs/frontend, compilado com estes testes) na porta 8089,
+    /// a da URL padrão do cliente, sobre os dados de exemplo que o acompanham.
     /// </summary>
     public sealed class ServidorFrontEnd : IDisposable
     {
@@ -26,7 +26,7 @@ namespace Captura.Core.FrontEnd.Tests
             string exe = typeof(ServidorFrontEnd).Assembly.GetCustomAttributes<AssemblyMetadataAttribute>().First(a => a.Key == "FrontEndHost").Value;
             Dados = Path.Combine(Path.GetDirectoryName(exe), "dados");
             _processo = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" 8089") { UseShellExecute = false, RedirectStandardOutput = true });
-            // The host writes its first line once it listens.
+            // O servidor escreve a primeira linha quando já escuta.
             Assert.NotNull(_processo.StandardOutput.ReadLine());
         }
 
@@ -54,7 +54,7 @@ namespace Captura.Core.FrontEnd.Tests
             _core.Run(new IncluirNovoUsuario(usuario));
         }
 
-        /// <summary>Runs the command as a caller does, closing and returning "caption: text" of each message box it shows.</summary>
+        /// <summary>Roda o comando como um chamador o faz, fechando e devolvendo "título: texto" de cada MessageBox que ele mostrar.</summary>
         private List<string> Rodar(Command comando)
         {
             return Ambiente.FecharMensagens(() => _core.Run(comando));
@@ -88,7 +88,7 @@ namespace Captura.Core.FrontEnd.Tests
 
             Assert.Empty(Buscar("senha123", status, progresso));
 
-            // The other user's report and the one out of the range are not received.
+            // O laudo do outro usuário e o fora do período não são recebidos.
             List<Docs> docs = Documentos();
             Assert.Equal(new[] { "1001", "1002", "2001", "2002" }, docs.Select(d => d.Documento));
             Assert.Equal(new[] { "RE", "RT", "RP", "RE" }, docs.Select(d => d.Servico));
@@ -152,6 +152,14 @@ namespace Captura.Core.FrontEnd.Tests
             Assert.Contains("Ocorreu um erro durante a autenticação dos dados: Usuário ou senha inválidos.", Log());
             Assert.Empty(Documentos());
             Assert.NotEqual("Concluído!", status.Text);
+        }
+
+        [Fact]
+        public void BuscarLaudos_LoginSemUsuarioLocal_TerminaSemMensagemNemLog()
+        {
+            Assert.Empty(Rodar(new BuscarLaudos(true, "medico9", "senha123", "01/03/2024", "31/03/2024", "LAUDOS", "3.2.0", 7)));
+
+            Assert.False(File.Exists(Path.Combine(Ambiente.PastaApp, "logs", "Captura.log")));
         }
 
         [Theory]

@@ -18,6 +18,8 @@ namespace Captura.Core.Tests
             Ambiente.Configurar("Tipo Instalacao", "M");
             Assert.Equal(Ambiente.PastaApp + "\\", Configuracoes.PegaCaminhoImagens());
             Assert.True(Configuracoes.PegaVersaoDataAccess());
+            // Sem impressora instalada nesta máquina, o nome padrão fica vazio.
+            Assert.Equal("", Configuracoes.GetDefaultPrinterName());
         }
 
         [Theory]

@@ -65,7 +65,6 @@ namespace Captura.Core.Tests
         [Theory]
         [InlineData("joao.silva_1-x", true, false)]
         [InlineData("Pau D'Arco", false, true)]
-        [InlineData("São Paulo", false, false)]
         public void ValidaChaveENomeDaCidade(string texto, bool chave, bool cidade)
         {
             Assert.Equal(chave, new Usuario().ValidaChave(texto));

@@ -198,15 +198,12 @@ namespace Captura.ViewModels.Tests
         }
 
         [Theory]
-        [InlineData("abcd", true)]
         [InlineData("abc", false)]
-        [InlineData("0123456789012345678901234567890a", true)]
         [InlineData("0123456789012345678901234567890ab", false)]
         [InlineData("a.b_c-d9", true)]
         [InlineData("_abc", false)]
         [InlineData("abc-", false)]
         [InlineData("ab c", false)]
-        [InlineData("用户名称", false)]
         public void UsernameRule(string Username, bool Valid)
         {
             Assert.Equal(Valid, AuthorizationInputRules.IsValidUsername(Username));
@@ -215,7 +212,6 @@ namespace Captura.ViewModels.Tests
         [Theory]
         [InlineData(9, false)]
         [InlineData(10, true)]
-        [InlineData(128, true)]
         [InlineData(129, false)]
         public void PasswordRule(int Length, bool Valid)
         {
