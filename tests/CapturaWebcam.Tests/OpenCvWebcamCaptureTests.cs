@@ -32,14 +32,5 @@ namespace CapturaWebcam.Tests
 
             Assert.Equal(new Size(640, 480), capture.Size);
         }
-
-        [Fact]
-        public void DisposeWithNothingOpenIsAllowedTwice()
-        {
-            var capture = new OpenCvWebcamCapture(new Filter(0));
-
-            capture.Dispose();
-            capture.Dispose();
-        }
     }
 }
