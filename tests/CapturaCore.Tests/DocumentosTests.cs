@@ -18,6 +18,7 @@ namespace Captura.Core.Tests
             Docs doc = NovoDoc("ana", "D1", "Glicose", 1, "N");
             Rodar(new SalvarDocumento(doc, "SL1"));
             doc.Titulo = "Hemograma";
+            doc.Formatacao = null; // laudo sem formatação: o parâmetro nulo grava NULL
             Rodar(new SalvarDocumento(doc, "SL1"));
             Assert.Equal("SL1", Rodar(new ObterCliente("CLI1")).Clientes.SisLab);
             Assert.Equal("", Rodar(new ObterUsuCli("ana", "CLI1")).UsuCli.Nome_Logo);

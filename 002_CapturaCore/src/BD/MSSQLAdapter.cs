@@ -26,14 +26,13 @@ namespace Captura.Core.BD
 		
 		public override object GetDataAdapter(string sql)
 		{
-			SqlConnection conn = GetConnection(); 
+			// The connection is left closed: the adapter opens and closes it on each Fill or
+			// Update, so it must not be disposed here.
+			SqlConnection conn = new SqlConnection(Configuracoes.StringDeConexao); 
 
-			using(conn)
-			{
-				SqlDataAdapter dataAdapter = new SqlDataAdapter(sql, conn);
+			SqlDataAdapter dataAdapter = new SqlDataAdapter(sql, conn);
 
-				return dataAdapter;				
-			}
+			return dataAdapter;				
 		}		
 		
 		public override System.Data.DataSet GetDataSet(string sql)
@@ -63,44 +62,56 @@ namespace Captura.Core.BD
 		{
 			SqlConnection conn = GetConnection(); 
 	
-			string resultado = Convert.ToString(new SqlCommand(sql,conn).ExecuteScalar()); 
-			
-			conn.Close(); 
-			
-			return resultado; 
+			using(conn)
+			{
+				string resultado = Convert.ToString(new SqlCommand(sql,conn).ExecuteScalar()); 
+				
+				conn.Close(); 
+				
+				return resultado; 
+			}
 		}
 				
 		public override int GetIntValue(string sql)
 		{
 			SqlConnection conn = GetConnection(); 
 	
-			int resultado = Convert.ToInt32(new SqlCommand(sql,conn).ExecuteScalar()); 
-			
-			conn.Close(); 
-			
-			return resultado; 
+			using(conn)
+			{
+				int resultado = Convert.ToInt32(new SqlCommand(sql,conn).ExecuteScalar()); 
+				
+				conn.Close(); 
+				
+				return resultado; 
+			}
 		}
 
 		public override int ExecuteCommand(string sql)
 		{
 			SqlConnection conn = GetConnection(); 
 	
-			int resultado = new SqlCommand(sql,conn).ExecuteNonQuery(); 
-			
-			conn.Close(); 
-			
-			return resultado; 
+			using(conn)
+			{
+				int resultado = new SqlCommand(sql,conn).ExecuteNonQuery(); 
+				
+				conn.Close(); 
+				
+				return resultado; 
+			}
 		}
 
 		public override System.DateTime  GetDateTimeValue(string sql)
 		{
 			SqlConnection conn = GetConnection(); 
 	
-			DateTime resultado = Convert.ToDateTime(new SqlCommand(sql,conn).ExecuteScalar()); 
-			
-			conn.Close(); 
-			
-			return resultado; 
+			using(conn)
+			{
+				DateTime resultado = Convert.ToDateTime(new SqlCommand(sql,conn).ExecuteScalar()); 
+				
+				conn.Close(); 
+				
+				return resultado; 
+			}
 		}
 		
 		//enviar comandos SQL que não são consultas, com parâmetros, no SQLServer
@@ -119,9 +130,9 @@ namespace Captura.Core.BD
 					return val;
 				}
 			}
-			catch(Exception e)
+			catch(Exception)
 			{
-				throw new Exception(e.Message);
+				throw;
 			}
 		}   		
 
@@ -145,7 +156,7 @@ namespace Captura.Core.BD
 				{                
 					SqlParameter sqlVariavel = new SqlParameter(variavel.Nome, GetDbType(variavel.Valor));            
                
-					sqlVariavel.Value = variavel.Valor;
+					sqlVariavel.Value = variavel.Valor ?? DBNull.Value;
 					cmd.Parameters.Add(sqlVariavel);
 				}                    
 			}
@@ -153,11 +164,12 @@ namespace Captura.Core.BD
 
 		private SqlDbType GetDbType(object item)
 		{
-			switch(item.GetType().ToString())
+			// A null value (a database null) has no type and falls to the Char default.
+			switch(item == null ? "" : item.GetType().ToString())
 			{
 				case "System.String":
 					return SqlDbType.Char;					
-				case "System.Long":
+				case "System.Int64":
 					return SqlDbType.BigInt;					
 				case "System.Boolean":
 					return SqlDbType.Bit;					

@@ -83,6 +83,14 @@ namespace Captura.Core.BD
             var itemPersistenciaSP = new SqlParameter();
             itemPersistenciaSP.ParameterName = nomeItem;              
 
+            if (valorItem == null)
+            {
+                itemPersistenciaSP.IsNullable = nullable;
+                itemPersistenciaSP.Value = System.DBNull.Value;
+                parametrosStoredProcedure.Add(itemPersistenciaSP);
+                return;
+            }
+
             if (valorItem.GetType() == typeof(DateTime))
             {
                 itemPersistenciaSP.SqlDbType = System.Data.SqlDbType.DateTime;
@@ -118,7 +126,7 @@ namespace Captura.Core.BD
             }
             if (valorItem.GetType() == typeof(long))
             {
-                itemPersistenciaSP.SqlDbType = System.Data.SqlDbType.Real;
+                itemPersistenciaSP.SqlDbType = System.Data.SqlDbType.BigInt;
                 itemPersistenciaSP.IsNullable = nullable;
                 if (((long)valorItem) == 0)
                 {
@@ -454,7 +462,7 @@ namespace Captura.Core.BD
                                 strRetorno += ip.Valor.ToString().Replace(",", ".");
                                 break;
                             default:                                 
-                                strRetorno += ip.Valor.ToString();
+                                strRetorno += Convert.ToString(ip.Valor, CultureInfo.InvariantCulture);
                                 break;
 
                         }
@@ -484,7 +492,7 @@ namespace Captura.Core.BD
                                         strRetorno += "NULL";
                                     break;
                                 default:
-                                    strRetorno += ip.Valor.ToString();
+                                    strRetorno += Convert.ToString(ip.Valor, CultureInfo.InvariantCulture);
                                     break;
 
                             }
@@ -562,7 +570,7 @@ namespace Captura.Core.BD
                                 strRetorno += ip.Nome + " = " + ip.Valor.ToString().Replace(",", ".").Trim();
                                 break;
                             default:
-                                strRetorno += ip.Nome + " = " + ip.Valor.ToString().Trim();
+                                strRetorno += ip.Nome + " = " + Convert.ToString(ip.Valor, CultureInfo.InvariantCulture).Trim();
                                 break;
                         }
                     }                    
@@ -594,7 +602,7 @@ namespace Captura.Core.BD
                                         strRetorno += ip.Nome + " = NULL ";
                                     break;
                                 default:
-                                    strRetorno += ip.Nome + " = " + ip.Valor.ToString().Trim();
+                                    strRetorno += ip.Nome + " = " + Convert.ToString(ip.Valor, CultureInfo.InvariantCulture).Trim();
                                     break;
                             }
                             
@@ -609,7 +617,8 @@ namespace Captura.Core.BD
                 if (i < QuantidadeItens)
                     strRetorno += ", ";
             }
-            return strRetorno;
+            // A key skipped as the last item leaves the separator of the item before it.
+            return strRetorno.TrimEnd(',', ' ');
         }
 
         /// <summary>

@@ -39,12 +39,11 @@ namespace Captura.Core.BD
 
         public override object GetDataAdapter(string sql)
         {
-            var conn = GetConnection();
+            // The connection is left closed: the adapter opens and closes it on each Fill or
+            // Update, so it must not be disposed here.
+            var conn = new SQLiteConnection(Configuracoes.StringDeConexao);
             SQLiteDataAdapter retorno;
-            using (conn)
-            {
-                retorno = new SQLiteDataAdapter(sql, conn);
-            }
+            retorno = new SQLiteDataAdapter(sql, conn);
 
             return retorno;
         }
@@ -59,35 +58,47 @@ namespace Captura.Core.BD
         public override string GetStringValue(string sql)
         {
             var conn = this.GetConnection();
-            var ret = Convert.ToString(new SQLiteCommand(sql, conn).ExecuteScalar());
-            conn.Close();
-            return (ret);
+            using (conn)
+            {
+                var ret = Convert.ToString(new SQLiteCommand(sql, conn).ExecuteScalar());
+                conn.Close();
+                return (ret);
+            }
         }
 
         public override int GetIntValue(string sql)
         {
             var conn = this.GetConnection();
-            var ret = Convert.ToInt32(new SQLiteCommand(sql, conn).ExecuteScalar());
-            conn.Close();
-            return (ret);
+            using (conn)
+            {
+                var ret = Convert.ToInt32(new SQLiteCommand(sql, conn).ExecuteScalar());
+                conn.Close();
+                return (ret);
+            }
         }
 
         public override int ExecuteCommand(string sql)
         {
             var conn = this.GetConnection();
-            var iCommand = new SQLiteCommand(sql, conn).ExecuteNonQuery();
-            conn.Close();
-            return (iCommand);
+            using (conn)
+            {
+                var iCommand = new SQLiteCommand(sql, conn).ExecuteNonQuery();
+                conn.Close();
+                return (iCommand);
+            }
                
         }
 
         public override DateTime GetDateTimeValue(string sql)
         {
             var conn = this.GetConnection();
-            var ret = Convert.ToDateTime(new SQLiteCommand(sql, conn).ExecuteScalar());
-            conn.Close();
+            using (conn)
+            {
+                var ret = Convert.ToDateTime(new SQLiteCommand(sql, conn).ExecuteScalar());
+                conn.Close();
 
-            return (ret);
+                return (ret);
+            }
 
         }
 
@@ -105,9 +116,9 @@ namespace Captura.Core.BD
                     return val;
                 }
             }
-            catch (Exception erro)
+            catch (Exception)
             {
-                throw new Exception(erro.Message);
+                throw;
             }
         }
 
@@ -138,11 +149,12 @@ namespace Captura.Core.BD
 
         private System.Data.DbType GetDbType(object item)
         {
-            switch (item.GetType().ToString())
+            // A null value (a database null) has no type and falls to the String default.
+            switch (item == null ? "" : item.GetType().ToString())
             {
                 case "System.String":
                     return System.Data.DbType.String;
-                case "System.Long" :
+                case "System.Int64" :
                     return System.Data.DbType.Int64;
                 case "System.Boolean" :
                     return System.Data.DbType.Boolean;

@@ -125,10 +125,10 @@ namespace Captura.Core.DAO
             string mySql;
             mySql = ObterCabecalhoSqlParaPastas();
 
+            mySql = mySql + " WHERE nome_pasta like " + StringSuporte.Plic(nomepasta);
             if (login.Length > 0)
             {
-                mySql = mySql + " WHERE usuario = " + StringSuporte.Plic(login);
-                mySql = mySql + " AND nome_pasta like " + StringSuporte.Plic(nomepasta);
+                mySql = mySql + " AND usuario = " + StringSuporte.Plic(login);
             }
 
             mySql = mySql + " ORDER BY nome_pasta";

@@ -18,7 +18,7 @@ namespace Captura.Core.DAO
         public static string GetAllColumnsForUpdate()
         {
             string str = "";
-            return ((((str + "UPDATE PASTAS SET ") + "pasta = pasta,") + "nome_pasta = nome_pasta" + " WHERE ") + "usuario = usuario");
+            return ((((str + "UPDATE PASTAS SET ") + "nome_pasta = @nome_pasta") + " WHERE ") + "usuario = @usuario AND " + "pasta = @pasta");
         }
 
         // TABLES

@@ -22,7 +22,10 @@ namespace Captura.Core.DAO
 
         public void ExcluirUsuCli(UsuCli usucli)
         {
-            this._persistencia.Excluir("cliente", usucli.Cliente);
+            ArrayList parametros = new ArrayList();
+            parametros.Add(new ItemPersistencia("@usuario", usucli.Login, true));
+            parametros.Add(new ItemPersistencia("@cliente", usucli.Cliente, true));
+            BDFactory.GetAdapter().ExecuteNonQuery(CommandType.Text, "DELETE FROM USU_CLI WHERE usuario = @usuario AND cliente = @cliente", parametros);
         }
 
         public void ExcluirUsuCli(Usuario usuario)

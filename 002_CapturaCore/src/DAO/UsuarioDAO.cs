@@ -48,11 +48,9 @@ namespace Captura.Core.DAO
         //método publico para obter usuario pela chave
         public Usuario ObterUsuarioPeloLogin(string login)
         {
+            // An empty login matches no user, never the first row of the table.
             string mySql = ObterCabecalhoSqlParaUsuarios();
-            if (login != string.Empty)
-            {
-                mySql = mySql + " WHERE usuario = " + StringSuporte.Plic(login);
-            }
+            mySql = mySql + " WHERE usuario = " + StringSuporte.Plic(login);
 
             return Materializar(mySql);
         }
