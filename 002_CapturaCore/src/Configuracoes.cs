@@ -48,7 +48,8 @@ namespace Captura.Core
             // NullReferenceException. ObterConfiguracao turns that exception into a configuration
             // error.
             string key = @"SOFTWARE\SeldeTia\Captura SeldeTia\Configuracao";            
-            return (string)Microsoft.Win32.Registry.LocalMachine.OpenSubKey(key).GetValue("Tipo DB");            
+            using (RegistryKey registry = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(key))
+                return (string)registry.GetValue("Tipo DB");            
         }
 
         public static string PegaTipoAutenticacao()
@@ -61,19 +62,22 @@ namespace Captura.Core
 
             // pega o tipo de autenticacao. Se não tiver a chave 
             // devidamente declarada, retorna windows
-            try
+            using (registry)
             {
-                // A missing key, a missing value or any read failure all yield "WINDOWS".
-                key = (string)registry.GetValue("Login Mode");
-                if (key == null)
+                try
+                {
+                    // A missing key, a missing value or any read failure all yield "WINDOWS".
+                    key = (string)registry.GetValue("Login Mode");
+                    if (key == null)
+                    {
+                        key = "WINDOWS";
+                    }
+                }
+                catch
                 {
                     key = "WINDOWS";
-                }
-            }
-            catch
-            {
-                key = "WINDOWS";
                 
+                }
             }
 
             return key;
@@ -89,7 +93,8 @@ namespace Captura.Core
 
             key = @"SOFTWARE\SeldeTia\Captura SeldeTia";            
 
-            resposta = (string)Microsoft.Win32.Registry.LocalMachine.OpenSubKey(key).GetValue("InstanciaSql");            
+            using (RegistryKey registry = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(key))
+                resposta = (string)registry.GetValue("InstanciaSql");            
 
             // A non-empty instance name gets a leading backslash, so it appends to the machine
             // name as MACHINE\INSTANCE. An empty value keeps the default instance, and a missing
@@ -200,7 +205,8 @@ namespace Captura.Core
                 string key = @"";
 
                 key = @"SOFTWARE\SeldeTia\Captura SeldeTia";
-                ret = (string)Microsoft.Win32.Registry.LocalMachine.OpenSubKey(key).GetValue("Caminho Inst");                
+                using (RegistryKey registry = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(key))
+                    ret = (string)registry.GetValue("Caminho Inst");                
                                 
                 // A missing value leaves ret null and throws here, which is reported as a missing
                 // configuration key.
@@ -228,7 +234,8 @@ namespace Captura.Core
         {
 
             string key = @"SOFTWARE\SeldeTia\Captura SeldeTia\Configuracao";
-            return (string)Microsoft.Win32.Registry.LocalMachine.OpenSubKey(key).GetValue("Tipo Instalacao");
+            using (RegistryKey registry = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(key))
+                return (string)registry.GetValue("Tipo Instalacao");
         
         }
 
@@ -241,7 +248,8 @@ namespace Captura.Core
                 string key = @"";
 
                 key = @"SOFTWARE\SeldeTia\Captura SeldeTia\Configuracao";
-                ret = (string)Microsoft.Win32.Registry.LocalMachine.OpenSubKey(key).GetValue("Caminho DB");
+                using (RegistryKey registry = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(key))
+                    ret = (string)registry.GetValue("Caminho DB");
 
                 // A missing key or value raises NullReferenceException, which is reported as a
                 // missing configuration key.
@@ -272,9 +280,13 @@ namespace Captura.Core
             {
                 // Verificando a versão do MDAC (Microsoft Data Access)
                 string key = @"SOFTWARE\Microsoft\DataAccess";
-                // Only the first four characters of Version are parsed, using the current culture.
-                // A shorter string throws ArgumentOutOfRangeException, which is not caught here.
-                if (Convert.ToDouble(((string)Microsoft.Win32.Registry.LocalMachine.OpenSubKey(key).GetValue("Version")).Substring(0, 4)) < 260d)
+                // Only the first four characters of Version are read, without the dot ("2.81" gives
+                // 281), so the culture plays no part. A shorter string throws
+                // ArgumentOutOfRangeException, which is not caught here.
+                string versao;
+                using (RegistryKey registry = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(key))
+                    versao = (string)registry.GetValue("Version");
+                if (Convert.ToDouble(versao.Substring(0, 4).Replace(".", "")) < 260d)
                 {
                     throw new ConfigurationErrorsException(String.Format(CONFIGURATION_INCORRECT_VERSION, "Microsoft\\DataAcess"));
                 }

@@ -43,7 +43,7 @@ namespace Captura.Core
             }
             else
             {
-                retorno = "'" + data.ToString("yyyy/MM/dd hh:mm:ss", culture) + "'";
+                retorno = "'" + data.ToString("yyyy/MM/dd HH:mm:ss", culture) + "'";
             }
 
 

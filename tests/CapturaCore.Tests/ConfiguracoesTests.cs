@@ -18,6 +18,9 @@ namespace Captura.Core.Tests
             Ambiente.Configurar("Tipo Instalacao", "M");
             Assert.Equal(Ambiente.PastaApp + "\\", Configuracoes.PegaCaminhoImagens());
             Assert.True(Configuracoes.PegaVersaoDataAccess());
+            // A versão não depende do separador decimal da cultura.
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("en-US");
+            Assert.True(Configuracoes.PegaVersaoDataAccess());
             // Sem impressora instalada nesta máquina, o nome padrão fica vazio.
             Assert.Equal("", Configuracoes.GetDefaultPrinterName());
         }
