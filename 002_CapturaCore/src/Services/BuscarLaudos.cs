@@ -7,6 +7,7 @@ using System.Data;
 using System.IO;
 using System.Globalization;
 using System.IO.Compression;
+using System.Security;
 using Captura.Core;
 using Captura.Core.Dominio;
 
@@ -50,8 +51,8 @@ namespace Captura.Core.Services
         private System.Windows.Forms.Label _lblstatus;
         private System.Windows.Forms.ProgressBar _progressStatus;
         /// <summary>
-        /// Parses the server LastModified text in BaixaImagem only; the other comparisons parse
-        /// with the current culture.
+        /// Parses the "dd/MM/yyyy HH:mm" texts of the file date comparisons, whatever the
+        /// machine's culture is.
         /// </summary>
         private CultureInfo _ci = new CultureInfo("pt-BR");
         private const string TIPO_DIRETORIO_LOGO = "imagens\\logos";        
@@ -190,6 +191,7 @@ namespace Captura.Core.Services
                 if (!ServicoWS.GetInstance().BuscaInfoDosLaudosTyped(idconex, _idSistema, idusuar,_datainicio, _datafim, _dirapp, ref ds_GetInformationDocuments, ref auditshutdown))
                 {
                     _logexec.AppendLine(auditshutdown);
+                    erro = true;
                     GravaLog(ref _logexec, false);                                        
                     return;
                 }
@@ -320,8 +322,10 @@ namespace Captura.Core.Services
                             }
                             catch (Exception ex)
                             {
-                                // An error on one report is shown and the loop moves on to the
-                                // next.
+                                // An error on one report is logged, flagged and shown, and the
+                                // loop moves on to the next.
+                                _logexec.AppendLine("Erro Documento :" + row["DOCUMENTO"].ToString().Trim() + " : " + ex.Message);
+                                erro = true;
                                 MessageBox.Show("Erro Documento :" + row["DOCUMENTO"].ToString().Trim() + " Titulo :" + row["TITULO"].ToString().Trim() + " : " + ex.Message);
                             }
                         }
@@ -348,13 +352,13 @@ namespace Captura.Core.Services
             {
                 _logexec.AppendLine(MontaMensagem(tipoMensagem.MSG_ERR_CANCELAMENTO, ex, ""));
                 GravaLog(ref _logexec, true);
+                erro = true;
                 return;
             }
             catch (Exception ex)
             {
-                // The returned text is not added to _logexec, so the log file holds only the steps
-                // up to the failure.
-                MontaMensagem(tipoMensagem.MSG_ERR, ex, "");
+                // The error and the duration close the log of the steps up to the failure.
+                _logexec.AppendLine(MontaMensagem(tipoMensagem.MSG_ERR, ex, ""));
                 MessageBox.Show(ex.Message);
                 GravaLog(ref _logexec, false);                
                 erro = true;
@@ -437,7 +441,7 @@ namespace Captura.Core.Services
                     + ServicoWS.mFileInformation[intC].Name);
                     // Both times are cut to the minute before comparing, so a copy changed on the
                     // server within the same minute is not downloaded again.
-                    if ((DateTime.Parse(txt_docclient.LastWriteTime.ToString("dd/MM/yyyy HH:mm")) < DateTime.Parse(ServicoWS.mFileInformation[intC].LastModified.ToString("dd/MM/yyyy HH:mm"), _ci )))
+                    if ((DateTime.Parse(txt_docclient.LastWriteTime.ToString("dd/MM/yyyy HH:mm"), _ci) < DateTime.Parse(ServicoWS.mFileInformation[intC].LastModified.ToString("dd/MM/yyyy HH:mm"), _ci )))
                         if (!SaveFile(ServicoWS.mFileInformation[intC].Name,
                                                      ServicoWS.mFileInformation[intC].FileContent,
                                                      _dirapp + servico + "\\"
@@ -589,8 +593,8 @@ namespace Captura.Core.Services
         }
 
         /// <summary>
-        /// Builds the profile XML sent by AtualizaInfoUsuario. Values are added as plain text, so
-        /// characters like &lt; or &amp; go through unchanged.
+        /// Builds the profile XML sent by AtualizaInfoUsuario. Values are escaped, so characters
+        /// like &lt; or &amp; stay text.
         /// </summary>
         private string CarregaListaInfo(ObterUsuario _cmdobterusuario)
         {
@@ -598,15 +602,15 @@ namespace Captura.Core.Services
             // Dados do Usuario            
             _strb.AppendLine("<listainfo>");
             _strb.AppendLine("<usuario>");
-            _strb.AppendLine("<nome>" + _cmdobterusuario.Usuario.Nome + "</nome>");
-            _strb.AppendLine("<email>" + _cmdobterusuario.Usuario.Email + "</email>");
-            _strb.AppendLine("<sexo>" + _cmdobterusuario.Usuario.Sexo + "</sexo>");
-            _strb.AppendLine("<cidade>" + _cmdobterusuario.Usuario.Cidade + "</cidade>");
-            _strb.AppendLine("<estado>" + _cmdobterusuario.Usuario.Estado + "</estado>");
-            _strb.AppendLine("<tipo_pessoa>" + _cmdobterusuario.Usuario.Tipo_pessoa + "</tipo_pessoa>");
-            _strb.AppendLine("<nome_simpl>" + _cmdobterusuario.Usuario.Nome_simpl + "</nome_simpl>");
-            _strb.AppendLine("<telefone>" + _cmdobterusuario.Usuario.Telefone + "</telefone>");
-            _strb.AppendLine("<tipo_usuario>" + _cmdobterusuario.Usuario.Tipo_usuario + "</tipo_usuario>");
+            _strb.AppendLine("<nome>" + SecurityElement.Escape(_cmdobterusuario.Usuario.Nome) + "</nome>");
+            _strb.AppendLine("<email>" + SecurityElement.Escape(_cmdobterusuario.Usuario.Email) + "</email>");
+            _strb.AppendLine("<sexo>" + SecurityElement.Escape(_cmdobterusuario.Usuario.Sexo) + "</sexo>");
+            _strb.AppendLine("<cidade>" + SecurityElement.Escape(_cmdobterusuario.Usuario.Cidade) + "</cidade>");
+            _strb.AppendLine("<estado>" + SecurityElement.Escape(_cmdobterusuario.Usuario.Estado) + "</estado>");
+            _strb.AppendLine("<tipo_pessoa>" + SecurityElement.Escape(_cmdobterusuario.Usuario.Tipo_pessoa) + "</tipo_pessoa>");
+            _strb.AppendLine("<nome_simpl>" + SecurityElement.Escape(_cmdobterusuario.Usuario.Nome_simpl) + "</nome_simpl>");
+            _strb.AppendLine("<telefone>" + SecurityElement.Escape(_cmdobterusuario.Usuario.Telefone) + "</telefone>");
+            _strb.AppendLine("<tipo_usuario>" + SecurityElement.Escape(_cmdobterusuario.Usuario.Tipo_usuario) + "</tipo_usuario>");
             _strb.AppendLine("</usuario>");
             _strb.AppendLine("</listainfo>");
             return _strb.ToString();
@@ -658,7 +662,7 @@ namespace Captura.Core.Services
                         {
                             #region atualiza imagem
                             FileInfo txt_doclogo = new FileInfo(diretorio + "logos\\" + ServicoWS.mFileInformation[0].Name);
-                            if ((DateTime.Parse(txt_doclogo.LastWriteTime.ToString("dd/MM/yyyy HH:mm")) < DateTime.Parse(ServicoWS.mFileInformation[0].LastModified.ToString("dd/MM/yyyy HH:mm"))))
+                            if ((DateTime.Parse(txt_doclogo.LastWriteTime.ToString("dd/MM/yyyy HH:mm"), _ci) < DateTime.Parse(ServicoWS.mFileInformation[0].LastModified.ToString("dd/MM/yyyy HH:mm"), _ci)))
                                 if (!SaveFile(ServicoWS.mFileInformation[0].Name,
                                                              ServicoWS.mFileInformation[0].FileContent,
                                                              diretorio + "logos"))
@@ -690,7 +694,7 @@ namespace Captura.Core.Services
                         {
                             #region atualiza imagem
                             FileInfo txt_docrodape = new FileInfo(diretorio + "rodape\\" + ServicoWS.mFileInformation[0].Name);
-                            if ((DateTime.Parse(txt_docrodape.LastWriteTime.ToString("dd/MM/yyyy HH:mm")) < DateTime.Parse(ServicoWS.mFileInformation[0].LastModified.ToString("dd/MM/yyyy HH:mm"))))
+                            if ((DateTime.Parse(txt_docrodape.LastWriteTime.ToString("dd/MM/yyyy HH:mm"), _ci) < DateTime.Parse(ServicoWS.mFileInformation[0].LastModified.ToString("dd/MM/yyyy HH:mm"), _ci)))
                                 if (!SaveFile(ServicoWS.mFileInformation[0].Name,
                                                             ServicoWS.mFileInformation[0].FileContent,
                                                              diretorio + "rodape"))
@@ -730,7 +734,7 @@ namespace Captura.Core.Services
                         {
                             #region atualiza imagem
                             FileInfo txt_doclogo = new FileInfo(diretorio + "logos\\" + ServicoWS.mFileInformation[0].Name);
-                            if ((DateTime.Parse(txt_doclogo.LastWriteTime.ToString("dd/MM/yyyy HH:mm")) < DateTime.Parse(ServicoWS.mFileInformation[0].LastModified.ToString("dd/MM/yyyy HH:mm"))))
+                            if ((DateTime.Parse(txt_doclogo.LastWriteTime.ToString("dd/MM/yyyy HH:mm"), _ci) < DateTime.Parse(ServicoWS.mFileInformation[0].LastModified.ToString("dd/MM/yyyy HH:mm"), _ci)))
                                 if (!SaveFile(ServicoWS.mFileInformation[0].Name,
                                                              ServicoWS.mFileInformation[0].FileContent,
                                                              diretorio + "logos"))
@@ -762,7 +766,7 @@ namespace Captura.Core.Services
                         {
                             #region atualiza imagem
                             FileInfo txt_docfundo = new FileInfo(diretorio + "fundos\\" + ServicoWS.mFileInformation[0].Name);
-                            if ((DateTime.Parse(txt_docfundo.LastWriteTime.ToString("dd/MM/yyyy HH:mm")) < DateTime.Parse(ServicoWS.mFileInformation[0].LastModified.ToString("dd/MM/yyyy HH:mm"))))
+                            if ((DateTime.Parse(txt_docfundo.LastWriteTime.ToString("dd/MM/yyyy HH:mm"), _ci) < DateTime.Parse(ServicoWS.mFileInformation[0].LastModified.ToString("dd/MM/yyyy HH:mm"), _ci)))
                                 if (!SaveFile(ServicoWS.mFileInformation[0].Name,
                                                              ServicoWS.mFileInformation[0].FileContent,
                                                              diretorio + "fundos"))
@@ -799,12 +803,12 @@ namespace Captura.Core.Services
                             {
                                 #region atualiza imagem
                                 FileInfo txt_docass = new FileInfo(_dirapp  + "ass\\" + ServicoWS.mFileInformation[recnt2].Name);
-                                if ((DateTime.Parse(txt_docass.LastWriteTime.ToString("dd/MM/yyyy HH:mm")) < DateTime.Parse(ServicoWS.mFileInformation[recnt2].LastModified.ToString("dd/MM/yyyy HH:mm"))))
+                                if ((DateTime.Parse(txt_docass.LastWriteTime.ToString("dd/MM/yyyy HH:mm"), _ci) < DateTime.Parse(ServicoWS.mFileInformation[recnt2].LastModified.ToString("dd/MM/yyyy HH:mm"), _ci)))
                                     if (!SaveFile(ServicoWS.mFileInformation[recnt2].Name,
                                             ServicoWS.mFileInformation[recnt2].FileContent,
                                             _dirapp + TIPO_DIRETORIO_ASSINATURA  ))
                                     {
-                                        _logexec.AppendLine("Erro:SalvaImagemPadrao - erro tentando salvar imagem " + ServicoWS.mFileInformation[0].Name);
+                                        _logexec.AppendLine("Erro:SalvaImagemPadrao - erro tentando salvar imagem " + ServicoWS.mFileInformation[recnt2].Name);
                                         return false;
                                     }
                                 #endregion
@@ -813,7 +817,7 @@ namespace Captura.Core.Services
                                                 ServicoWS.mFileInformation[recnt2].FileContent,
                                                 _dirapp + TIPO_DIRETORIO_ASSINATURA ))
                             {
-                                _logexec.AppendLine("Erro:SalvaImagemPadrao - erro tentando salvar imagem " + ServicoWS.mFileInformation[0].Name);
+                                _logexec.AppendLine("Erro:SalvaImagemPadrao - erro tentando salvar imagem " + ServicoWS.mFileInformation[recnt2].Name);
                                 return false;
                             }
                         }
@@ -834,7 +838,7 @@ namespace Captura.Core.Services
                         {
                             #region atualiza imagem
                             FileInfo txt_docrodape = new FileInfo(diretorio + "rodape\\" + ServicoWS.mFileInformation[0].Name);
-                            if ((DateTime.Parse(txt_docrodape.LastWriteTime.ToString("dd/MM/yyyy HH:mm")) < DateTime.Parse(ServicoWS.mFileInformation[0].LastModified.ToString("dd/MM/yyyy HH:mm"))))
+                            if ((DateTime.Parse(txt_docrodape.LastWriteTime.ToString("dd/MM/yyyy HH:mm"), _ci) < DateTime.Parse(ServicoWS.mFileInformation[0].LastModified.ToString("dd/MM/yyyy HH:mm"), _ci)))
                                 if (!SaveFile(ServicoWS.mFileInformation[0].Name,
                                                             ServicoWS.mFileInformation[0].FileContent,
                                                              diretorio + "rodape"))
