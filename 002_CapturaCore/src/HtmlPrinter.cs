@@ -16,8 +16,8 @@ namespace Captura.Core
         }
 
         /// <summary>
-        /// Printing waits for navigation to finish: each DocumentCompleted event sends the loaded
-        /// page to the printer.
+        /// Printing waits for navigation to finish: the DocumentCompleted event of the page itself,
+        /// not of one of its frames, sends the loaded page to the printer.
         /// </summary>
         public void Print(string HtmlFile)
         {
@@ -26,6 +26,8 @@ namespace Captura.Core
 
         void webBrowser1_DocumentCompleted(object sender, WebBrowserDocumentCompletedEventArgs e)
         {
+            if (e.Url != this.webBrowser1.Url)
+                return;
             this.webBrowser1.Print();
         }
    }

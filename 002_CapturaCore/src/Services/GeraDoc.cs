@@ -213,19 +213,22 @@ namespace Captura.Core.Services {
 
 
             var document = new PDFDocument(GNosticeLicensekey);
-            document.OpenAfterCreate = false;
-            document.Load(_docfile);
-            lcPages = "1-" + document.GetPageCount().ToString();
+            try {
+                document.OpenAfterCreate = false;
+                document.Load(_docfile);
+                lcPages = "1-" + document.GetPageCount().ToString();
 
-            if (File.Exists(_imagemlogo)) {
-                document.AddHeaderImage(_imagemlogo, PDFHAlignment.HALeft, PDFVAlignment.VATop, lcPages);
+                if (File.Exists(_imagemlogo)) {
+                    document.AddHeaderImage(_imagemlogo, PDFHAlignment.HALeft, PDFVAlignment.VATop, lcPages);
+                }
+                if (File.Exists(_imagemfundo)) {
+                    document.AddFooterImage(_imagemfundo, PDFHAlignment.HALeft, PDFVAlignment.VATop, lcPages);
+                }
+                document.Save(lcFileName);
             }
-            if (File.Exists(_imagemfundo)) {
-                document.AddFooterImage(_imagemfundo, PDFHAlignment.HALeft, PDFVAlignment.VATop, lcPages);
+            finally {
+                document.Close();
             }
-            document.Save(lcFileName);
-
-            document.Close();
 
             return lcFileName;
 
