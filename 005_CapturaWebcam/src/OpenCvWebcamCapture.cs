@@ -66,6 +66,12 @@ namespace Captura.Webcam
                     ResetCapture();
                     return null;
                 }
+                catch (InvalidOperationException)
+                {
+                    // The camera is busy or unplugged: no frame now, the next call tries again.
+                    ResetCapture();
+                    return null;
+                }
             }
         }
 

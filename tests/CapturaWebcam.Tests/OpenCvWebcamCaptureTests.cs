@@ -22,13 +22,12 @@ namespace CapturaWebcam.Tests
         }
 
         [Fact]
-        public void GetFrameEndsInTheCannotOpenErrorAndKeepsTheSize()
+        public void GetFrameGivesNoFrameWhenTheCameraCannotOpenAndKeepsTheSize()
         {
             using var capture = new OpenCvWebcamCapture(new Filter(0));
 
-            var error = Assert.Throws<InvalidOperationException>(() => capture.GetFrame(null));
-
-            Assert.Equal(CannotOpen, error.Message);
+            Assert.Null(capture.GetFrame(null));
+            Assert.Null(capture.GetFrame(null));
 
             Assert.Equal(new Size(640, 480), capture.Size);
         }
