@@ -22,7 +22,7 @@ namespace Captura.Core.DAO
 
         public Clientes ObterClientesPeloLogin(string cliente)
         {
-            return Materializar((this.ObterCabecalhoSqlParaClientes() + " WHERE cliente = " + StringSuporte.Plic(cliente)));
+            return Materializar(this.ObterCabecalhoSqlParaClientes() + " WHERE cliente = " + StringSuporte.Plic(cliente));
         }
 
         public IList ObterListaDeClientes(string cliente)
@@ -82,7 +82,7 @@ namespace Captura.Core.DAO
 
         private string ObterCabecalhoSqlParaClientes()
         {
-            return ("SELECT " + ClientesDIC.GetAllColumnsForSelect() + " FROM CLIENTES");
+            return "SELECT " + ClientesDIC.GetAllColumnsForSelect() + " FROM CLIENTES";
         }
 
         public void ExcluirPasta(Clientes cliente)
@@ -112,20 +112,17 @@ namespace Captura.Core.DAO
         // Methods
         public static string GetAllColumnsForInsert()
         {
-            string str = "";
-            return ((((((((str + "INSERT INTO CLIENTES(") + "cliente,") + "nome,") + "sislab)") + " VALUES (") + "@cliente,") + "@nome,") + "@sislab )");
+            return "INSERT INTO CLIENTES(" + "cliente," + "nome," + "sislab)" + " VALUES (" + "@cliente," + "@nome," + "@sislab )";
         }
 
         public static string GetAllColumnsForSelect()
         {
-            string str = "";
-            return (((str + "cliente,") + "nome,") + "sislab");
+            return "cliente," + "nome," + "sislab";
         }
 
         public static string GetAllColumnsForUpdate()
         {
-            string str = "";
-            return ((((str + "UPDATE CLIENTES SET ") + "nome = @nome,") + "sislab = @sislab ") + " WHERE cliente = @cliente");
+            return "UPDATE CLIENTES SET " + "nome = @nome," + "sislab = @sislab " + " WHERE cliente = @cliente";
         }
     }
     

@@ -167,29 +167,29 @@ namespace Captura.Core.DAO
 
         private static Docs CriarObjetodoc(QueryResult dadosDoDoc)
         {
-            return new Docs(dadosDoDoc["cliente"].ToString(),
-                dadosDoDoc["usuario"].ToString(),
-                dadosDoDoc["documento"].ToString(),
-                dadosDoDoc["servico"].ToString(),
-                dadosDoDoc["titulo"].ToString(),
+            return new Docs(dadosDoDoc["cliente"],
+                dadosDoDoc["usuario"],
+                dadosDoDoc["documento"],
+                dadosDoDoc["servico"],
+                dadosDoDoc["titulo"],
                 Convert.ToDateTime(dadosDoDoc["data_inclusao"]),
-                dadosDoDoc["situacao"].ToString(),
+                dadosDoDoc["situacao"],
                 Conversor.ConverterParaInteiro(dadosDoDoc["pasta"]),
-                dadosDoDoc["conteudo"].ToString(),
-                dadosDoDoc["formatacao"].ToString(),
-                dadosDoDoc["mostracabrodape"].ToString()
+                dadosDoDoc["conteudo"],
+                dadosDoDoc["formatacao"],
+                dadosDoDoc["mostracabrodape"]
                 );
         }
         private static Docs CriarObjetodocFillList(QueryResult dadosDoDoc)
         {
             Docs doc = new Docs();
 
-            doc.Cliente = dadosDoDoc["cliente"].ToString();
-            doc.Documento = dadosDoDoc["documento"].ToString();
-            doc.Titulo = dadosDoDoc["titulo"].ToString();
+            doc.Cliente = dadosDoDoc["cliente"];
+            doc.Documento = dadosDoDoc["documento"];
+            doc.Titulo = dadosDoDoc["titulo"];
             doc.Data_inclusao = Convert.ToDateTime(dadosDoDoc["data_inclusao"]);
             doc.Servico = dadosDoDoc["servico"];
-            doc.Situacao = dadosDoDoc["situacao"].ToString();
+            doc.Situacao = dadosDoDoc["situacao"];
 
             return doc;
         }

@@ -5,26 +5,22 @@ namespace Captura.Core.DAO
         // Methods
         public static string GetAllColumnsForInsert()
         {
-            string str = "";
-            return ((((((((((((((((((((((str + "INSERT INTO DOCS(") + "cliente,") + "usuario,") + "documento,") + "servico,") + "titulo,") + "data_inclusao,") + "situacao,") + "pasta,") + "conteudo,") + "formatacao," + "mostracabrodape) ") + " VALUES (") + "@cliente,") + "@usuario,") + "@documento,") + "@servico,") + "@titulo,") + "@data_inclusao,") + "@situacao,") + "@pasta,") + "@conteudo,") + "@formatacao," + "@mostracabrodape) ");
+            return "INSERT INTO DOCS(" + "cliente," + "usuario," + "documento," + "servico," + "titulo," + "data_inclusao," + "situacao," + "pasta," + "conteudo," + "formatacao," + "mostracabrodape) " + " VALUES (" + "@cliente," + "@usuario," + "@documento," + "@servico," + "@titulo," + "@data_inclusao," + "@situacao," + "@pasta," + "@conteudo," + "@formatacao," + "@mostracabrodape) ";
         }
 
         public static string GetAllColumnsForSelect()
         {
-            string str = "";
-            return ((((((((((str + "cliente,") + "usuario,") + "documento,") + "servico,") + "RTRIM(titulo) AS titulo," + "data_inclusao,") + "situacao,") + "pasta,") + "conteudo,") + "formatacao,") + "mostracabrodape");
+            return "cliente," + "usuario," + "documento," + "servico," + "RTRIM(titulo) AS titulo," + "data_inclusao," + "situacao," + "pasta," + "conteudo," + "formatacao," + "mostracabrodape";
         }
 
         internal static string GetAllColumnsForSelectFillList()
         {
-            string str = "";
-            return (((((((str + "SELECT ") + "situacao,") + "data_inclusao,") + "titulo,") + "documento,") + "servico,") + "cliente FROM DOCS");
+            return "SELECT " + "situacao," + "data_inclusao," + "titulo," + "documento," + "servico," + "cliente FROM DOCS";
         }
 
         public static string GetAllColumnsForUpdate()
         {
-            string str = "";
-            return (((((((((str + "UPDATE DOCS SET ") + "servico = @servico,") + "titulo = @titulo,") + "data_inclusao = @data_inclusao,") + "situacao = @situacao,") + "pasta = @pasta,") + "conteudo = @conteudo,") + "formatacao = @formatacao," + "mostracabrodape = @mostracabrodape") + " WHERE " + "cliente = @cliente AND " + "usuario = @usuario AND " + "documento = @documento");
+            return "UPDATE DOCS SET " + "servico = @servico," + "titulo = @titulo," + "data_inclusao = @data_inclusao," + "situacao = @situacao," + "pasta = @pasta," + "conteudo = @conteudo," + "formatacao = @formatacao," + "mostracabrodape = @mostracabrodape" + " WHERE " + "cliente = @cliente AND " + "usuario = @usuario AND " + "documento = @documento";
         }
 
         // TABLES

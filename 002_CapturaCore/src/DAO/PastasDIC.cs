@@ -5,20 +5,17 @@ namespace Captura.Core.DAO
         // Methods
         public static string GetAllColumnsForInsert()
         {
-            string str = "";
-            return ((((((((str + "INSERT INTO PASTAS(") + "usuario,") + "pasta,") + "nome_pasta)") + " VALUES (") + "@usuario,") + "@pasta,") + "@nome_pasta)");
+            return "INSERT INTO PASTAS(" + "usuario," + "pasta," + "nome_pasta)" + " VALUES (" + "@usuario," + "@pasta," + "@nome_pasta)";
         }
 
         public static string GetAllColumnsForSelect()
         {
-            string str = "";
-            return (((str + "usuario,") + "pasta,") + "nome_pasta");
+            return "usuario," + "pasta," + "nome_pasta";
         }
 
         public static string GetAllColumnsForUpdate()
         {
-            string str = "";
-            return ((((str + "UPDATE PASTAS SET ") + "nome_pasta = @nome_pasta") + " WHERE ") + "usuario = @usuario AND " + "pasta = @pasta");
+            return "UPDATE PASTAS SET " + "nome_pasta = @nome_pasta" + " WHERE " + "usuario = @usuario AND " + "pasta = @pasta";
         }
 
         // TABLES

@@ -73,23 +73,23 @@ namespace Captura.Core.DAO
 
         private string ObterCabecalhoSqlParaUsuCli()
         {
-            return ("SELECT " + UsuCliDIC.GetAllColumnsForSelect() + " FROM USU_CLI");
+            return "SELECT " + UsuCliDIC.GetAllColumnsForSelect() + " FROM USU_CLI";
         }
 
         public UsuCli ObterUsuCliPeloLogin(string login)
         {
-            return Materializar((this.ObterCabecalhoSqlParaUsuCli() + " WHERE usuario = " + StringSuporte.Plic(login)));
+            return Materializar(this.ObterCabecalhoSqlParaUsuCli() + " WHERE usuario = " + StringSuporte.Plic(login));
         }
 
         public UsuCli ObterUsuCliPelaChave(string cliente, string login)
         {
-            string sql = (((this.ObterCabecalhoSqlParaUsuCli() + " WHERE usuario = " + StringSuporte.Plic(login) + " AND ") + "cliente = ") + StringSuporte.Plic(cliente));
+            string sql = this.ObterCabecalhoSqlParaUsuCli() + " WHERE usuario = " + StringSuporte.Plic(login) + " AND " + "cliente = " + StringSuporte.Plic(cliente);
             return Materializar(sql);
         }
 
         private string ObterSqlParaExcluirUsucliUsuario(string login)
         {
-            return ("DELETE FROM USU_CLI WHERE usuario = " + StringSuporte.Plic(login));
+            return "DELETE FROM USU_CLI WHERE usuario = " + StringSuporte.Plic(login);
         }
 
         public void PersistirUsuCli(UsuCli usucli)
@@ -132,8 +132,7 @@ namespace Captura.Core.DAO
         // Methods
         public static string GetAllColumnsForSelect()
         {
-            string str = "";
-            return (((((((str + "cliente,") + "usuario,") + "nome_logo,") + "pos_logo,") + "nome_rodape,") + "pos_rodape,") + "nome_fundo");
+            return "cliente," + "usuario," + "nome_logo," + "pos_logo," + "nome_rodape," + "pos_rodape," + "nome_fundo";
         }
         // TABLES
         public const string TABLE_USUCLI = "USU_CLI";

@@ -5,8 +5,7 @@ namespace Captura.Core.DAO
         // Methods
         public static string GetAllColumnsForSelect()
         {
-            string str = "";
-            return (((((((((((((((((str + "usuario,") + "senha,") + "nome,") + "sexo,") + "email,") + "cidade,") + "estado,") + "posicao_logo,") + "posicao_titulo,") + "logotipo,") + "tipo_pessoa,") + "nome_simpl,") + "telefone,") + "tipo_usuario,") + "pasta_entrada," + "data_ultima_conexao,") + "impressao_automatica,") + "separador_titulo");
+            return "usuario," + "senha," + "nome," + "sexo," + "email," + "cidade," + "estado," + "posicao_logo," + "posicao_titulo," + "logotipo," + "tipo_pessoa," + "nome_simpl," + "telefone," + "tipo_usuario," + "pasta_entrada," + "data_ultima_conexao," + "impressao_automatica," + "separador_titulo";
         }
 
         // TABLES
