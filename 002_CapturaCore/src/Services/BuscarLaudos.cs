@@ -119,8 +119,8 @@ namespace Captura.Core.Services
             int idconex = 0;
             bool erro = true;
             string login = "";
-            string systemversion = "";
-            string auditshutdown = "";
+            string strCripto = "";
+            string strErro = "";
             string country = "BR";
             string state = "";
             string city = "";
@@ -128,10 +128,6 @@ namespace Captura.Core.Services
             int pastaEntrada = 0;
 
             CommandHandler ch = new CommandHandler();
-            erro = true;
-            country = "BR";
-            state = "";
-            city = "";
                                     
             try
             {
@@ -154,10 +150,10 @@ namespace Captura.Core.Services
                 _logexec.AppendLine("Autenticando os dados de acesso do laboratório...");
                 ShowStatusEnvio("Autenticando os dados de acesso do usuário..." + login);
 
-                string ret = ServicoWS.GetInstance().Autenticacao(_idSistema,_cdSistema , login, senha, "", _versao, ref idusuar, ref idconex, country, state, city, ref systemversion, ref auditshutdown);
+                string ret = ServicoWS.GetInstance().Autenticacao(_idSistema,_cdSistema , login, senha, "", _versao, ref idusuar, ref idconex, country, state, city, ref strCripto, ref strErro);
                 if (ret != "OK")
                 {
-                    _logexec.AppendLine(MontaMensagem(tipoMensagem.MSG_ERR_AUTENTICACAO, null, auditshutdown));
+                    _logexec.AppendLine(MontaMensagem(tipoMensagem.MSG_ERR_AUTENTICACAO, null, strErro));
                     GravaLog(ref _logexec, false);                    
                     return;
                 }
@@ -170,11 +166,11 @@ namespace Captura.Core.Services
 
                 if (_atualizainfo)
                 {
-                    bool retupd = ServicoWS.GetInstance().AtualizaInfoUsuario(idconex, _idSistema, idusuar, strPacote, ref auditshutdown);
+                    bool retupd = ServicoWS.GetInstance().AtualizaInfoUsuario(idconex, _idSistema, idusuar, strPacote, ref strErro);
                     ShowStatusEnvio("Atualizando informações do Usuário...");
                     if (!retupd)
                     {
-                        _logexec.AppendLine(MontaMensagem(tipoMensagem.MSG_ERR_AUTENTICACAO, null, auditshutdown));
+                        _logexec.AppendLine(MontaMensagem(tipoMensagem.MSG_ERR_AUTENTICACAO, null, strErro));
                         erro = true;
                         GravaLog(ref _logexec, false);                        
                         return;
@@ -186,11 +182,11 @@ namespace Captura.Core.Services
                 _logexec.AppendLine("Recuperando informações dos laudos");
                 // Cleared because the listing call may only append to it and the value is written
                 // to the log on an empty result.
-                auditshutdown = "";
+                strErro = "";
                 DataSet ds_GetInformationDocuments = new DataSet();
-                if (!ServicoWS.GetInstance().BuscaInfoDosLaudosTyped(idconex, _idSistema, idusuar,_datainicio, _datafim, _dirapp, ref ds_GetInformationDocuments, ref auditshutdown))
+                if (!ServicoWS.GetInstance().BuscaInfoDosLaudosTyped(idconex, _idSistema, idusuar,_datainicio, _datafim, _dirapp, ref ds_GetInformationDocuments, ref strErro))
                 {
-                    _logexec.AppendLine(auditshutdown);
+                    _logexec.AppendLine(strErro);
                     erro = true;
                     GravaLog(ref _logexec, false);                                        
                     return;
@@ -248,7 +244,7 @@ namespace Captura.Core.Services
                 if (cntTotal == 0)
                 {                    
                     _logexec.AppendLine("Nenhum laudo a ser recuperado foi encontrado.");                    
-                    _logexec.AppendLine(auditshutdown);
+                    _logexec.AppendLine(strErro);
                     GravaLog(ref _logexec, false);
                     return;
                 }
@@ -272,20 +268,20 @@ namespace Captura.Core.Services
                         ShowStatusEnvio("Recebendo Laudo ( " + cont.ToString() + " / " + cntTotal.ToString() + " ).");                        
                         // RI and RP reports first need their own image files; if that download
                         // fails, the reason is logged and the report text is not fetched.
-                        if ((row["SERVICO"].ToString().Trim() == "RI") && (!BaixaImagem(idusuar, "RI", row["CLIENTE"].ToString().Trim(), row["DOCUMENTO"].ToString().Trim(), ref auditshutdown)))
-                                _logexec.AppendLine(auditshutdown);                        
-                        else if (((row["SERVICO"].ToString().Trim() == "RP")) && (!BaixaImagem( idusuar, "RP", row["CLIENTE"].ToString().Trim(), row["DOCUMENTO"].ToString().Trim(), ref auditshutdown)))                            
-                            _logexec.AppendLine(auditshutdown);                            
+                        if ((row["SERVICO"].ToString().Trim() == "RI") && (!BaixaImagem(idusuar, "RI", row["CLIENTE"].ToString().Trim(), row["DOCUMENTO"].ToString().Trim(), ref strErro)))
+                                _logexec.AppendLine(strErro);                        
+                        else if (((row["SERVICO"].ToString().Trim() == "RP")) && (!BaixaImagem( idusuar, "RP", row["CLIENTE"].ToString().Trim(), row["DOCUMENTO"].ToString().Trim(), ref strErro)))                            
+                            _logexec.AppendLine(strErro);                            
                         else
                         {
-                            auditshutdown = "";
+                            strErro = "";
                             byte[] bytearray = new byte[0];
                             try
                             {
                                 // A report counts as received only if the call returns true and
                                 // leaves no message; any message counts as a failure even when the
                                 // call returns true.
-                                if ((ServicoWS.GetInstance().BuscaTextoLaudoCompress( idconex, _idSistema, idusuar, int.Parse(row["IDDOC"].ToString()), ref bytearray, ref auditshutdown)) && (auditshutdown == ""))
+                                if ((ServicoWS.GetInstance().BuscaTextoLaudoCompress( idconex, _idSistema, idusuar, int.Parse(row["IDDOC"].ToString()), ref bytearray, ref strErro)) && (strErro == ""))
                                 {
                                     strPacote = Decompress(bytearray);
                                     Docs docobj = new Docs();
@@ -313,7 +309,7 @@ namespace Captura.Core.Services
                                 }
                                 else
                                 { 
-                                    _logexec.AppendLine(auditshutdown);
+                                    _logexec.AppendLine(strErro);
                                     erro = true;
                                     //ocorreu falhar no recebimento do laudo
                                     continue;
@@ -384,26 +380,26 @@ namespace Captura.Core.Services
         {
             UnicodeEncoding encoding = new UnicodeEncoding();
 
-            MemoryStream tr = new MemoryStream();
-            MemoryStream logrobj = new MemoryStream(bytearray);
-            GZipStream _gzipstrem = new GZipStream(logrobj, CompressionMode.Decompress, true);
+            MemoryStream descompactado = new MemoryStream();
+            MemoryStream compactado = new MemoryStream(bytearray);
+            GZipStream _gzipstrem = new GZipStream(compactado, CompressionMode.Decompress, true);
 
             // Reads in 4096-byte blocks until Read returns 0, because the unzipped size is not
             // known in advance.
-            int bobjeto = 4096;
-            byte[] byteobjeto = new byte[4096];
+            int tamanhoBloco = 4096;
+            byte[] bloco = new byte[tamanhoBloco];
 
-            int idaux = _gzipstrem.Read(byteobjeto, 0, bobjeto);
-            while (idaux > 0)
+            int lidos = _gzipstrem.Read(bloco, 0, tamanhoBloco);
+            while (lidos > 0)
             {
-                tr.Write(byteobjeto, 0, idaux);
-                idaux = _gzipstrem.Read(byteobjeto, 0, bobjeto);
+                descompactado.Write(bloco, 0, lidos);
+                lidos = _gzipstrem.Read(bloco, 0, tamanhoBloco);
             }
 
-            byte[] byteFinal = new byte[tr.Length];
+            byte[] byteFinal = new byte[descompactado.Length];
 
-            tr.Position = 0;
-            tr.Read(byteFinal, 0, (int)tr.Length);
+            descompactado.Position = 0;
+            descompactado.Read(byteFinal, 0, (int)descompactado.Length);
 
             return encoding.GetString(byteFinal);
         }
@@ -418,12 +414,12 @@ namespace Captura.Core.Services
         /// &lt;app&gt;\&lt;servico&gt;\&lt;cliente&gt;. It returns false on a null or empty
         /// listing, or on the first file that cannot be written, which leaves later files unsaved.
         /// </summary>
-        private bool BaixaImagem(int idusua, string servico, string cliente, string documento, ref string auditshutdown)
+        private bool BaixaImagem(int idusua, string servico, string cliente, string documento, ref string strErro)
         {
-            string auditshutdownB = "";
+            string posicao = "";
             // The listing is kept in the shared static field, which later calls to BrowseFolder
             // overwrite.
-            ServicoWS.mFileInformation = ServicoWS.GetInstance().BrowseFolder( idusua, servico, cliente, documento, ref auditshutdownB, ref auditshutdown);
+            ServicoWS.mFileInformation = ServicoWS.GetInstance().BrowseFolder( idusua, servico, cliente, documento, ref posicao, ref strErro);
             if (ServicoWS.mFileInformation == null)
                 return false;
             if (ServicoWS.mFileInformation.Length == 0)
@@ -634,22 +630,22 @@ namespace Captura.Core.Services
             string off_logo = "";
             string off_rodape = "";
             string off_fundo = "";
-            string auditshutdown = "";
+            string strErro = "";
 
             try
             {
                 #region RP
                 if ((servico == "RP") & (mostracabrodape == "S"))
                 {
-                    auditshutdown = "";
+                    strErro = "";
 
                     // off_logo and off_rodape receive the service's first out value and are stored
                     // later as the logo and footer positions.
-                    ServicoWS.mFileInformation = ServicoWS.GetInstance().BrowseFolder( idusua, TIPO_DIRETORIO_LOGO_RP, cliente, "", ref off_logo, ref auditshutdown);
+                    ServicoWS.mFileInformation = ServicoWS.GetInstance().BrowseFolder( idusua, TIPO_DIRETORIO_LOGO_RP, cliente, "", ref off_logo, ref strErro);
 
-                    if (!String.IsNullOrEmpty(auditshutdown))
+                    if (!String.IsNullOrEmpty(strErro))
                     {
-                        _logexec.AppendLine("Erro : SalvaImagemPadrao TIPO_DIRETORIO_LOGO_RP - " + auditshutdown);
+                        _logexec.AppendLine("Erro : SalvaImagemPadrao TIPO_DIRETORIO_LOGO_RP - " + strErro);
                         return false;
                     }
 
@@ -679,11 +675,11 @@ namespace Captura.Core.Services
 
                     }
 
-                    auditshutdown = "";
-                    ServicoWS.mFileInformation = ServicoWS.GetInstance().BrowseFolder( idusua, TIPO_DIRETORIO_RODAPE_RP, cliente, "", ref off_rodape, ref auditshutdown);
-                    if (!String.IsNullOrEmpty(auditshutdown))
+                    strErro = "";
+                    ServicoWS.mFileInformation = ServicoWS.GetInstance().BrowseFolder( idusua, TIPO_DIRETORIO_RODAPE_RP, cliente, "", ref off_rodape, ref strErro);
+                    if (!String.IsNullOrEmpty(strErro))
                     {
-                        _logexec.AppendLine("Erro : SalvaImagemPadrao TIPO_DIRETORIO_RODAPE_RP - " + auditshutdown);
+                        _logexec.AppendLine("Erro : SalvaImagemPadrao TIPO_DIRETORIO_RODAPE_RP - " + strErro);
                         return false;
                     }
 
@@ -717,13 +713,13 @@ namespace Captura.Core.Services
                 #region RE
                 if (servico == "RE")
                 {
-                    auditshutdown = "";
+                    strErro = "";
 
-                    ServicoWS.mFileInformation = ServicoWS.GetInstance().BrowseFolder( idusua, TIPO_DIRETORIO_LOGO, cliente, "", ref off_logo, ref auditshutdown);
+                    ServicoWS.mFileInformation = ServicoWS.GetInstance().BrowseFolder( idusua, TIPO_DIRETORIO_LOGO, cliente, "", ref off_logo, ref strErro);
 
-                    if (!String.IsNullOrEmpty(auditshutdown))
+                    if (!String.IsNullOrEmpty(strErro))
                     {
-                        _logexec.AppendLine("Erro : SalvaImagemPadrao TIPO_DIRETORIO_LOGO - " + auditshutdown);
+                        _logexec.AppendLine("Erro : SalvaImagemPadrao TIPO_DIRETORIO_LOGO - " + strErro);
                         return false;
                     }
 
@@ -750,12 +746,12 @@ namespace Captura.Core.Services
                             return false;
 
                     }
-                    auditshutdown = "";
-                    ServicoWS.mFileInformation = ServicoWS.GetInstance().BrowseFolder( idusua, TIPO_DIRETORIO_FUNDO, cliente, "", ref off_fundo, ref auditshutdown);
+                    strErro = "";
+                    ServicoWS.mFileInformation = ServicoWS.GetInstance().BrowseFolder( idusua, TIPO_DIRETORIO_FUNDO, cliente, "", ref off_fundo, ref strErro);
 
-                    if (!String.IsNullOrEmpty(auditshutdown))
+                    if (!String.IsNullOrEmpty(strErro))
                     {
-                        _logexec.AppendLine("Erro : SalvaImagemPadrao TIPO_DIRETORIO_FUNDO - " + auditshutdown);
+                        _logexec.AppendLine("Erro : SalvaImagemPadrao TIPO_DIRETORIO_FUNDO - " + strErro);
                         return false;
                     }
 
@@ -784,25 +780,25 @@ namespace Captura.Core.Services
                             return false;
                         }
                     }
-                    auditshutdown = "";                    
+                    strErro = "";                    
                     #region Assinatura
                     // Reuses off_fundo as the out value; the background value gathered above is
                     // overwritten, and off_fundo is not passed on.
-                    ServicoWS.mFileInformation = ServicoWS.GetInstance().BrowseFolder( idusua, TIPO_DIRETORIO_ASSINATURA, cliente, "", ref off_fundo, ref auditshutdown);
+                    ServicoWS.mFileInformation = ServicoWS.GetInstance().BrowseFolder( idusua, TIPO_DIRETORIO_ASSINATURA, cliente, "", ref off_fundo, ref strErro);
 
-                    if (!string.IsNullOrEmpty(auditshutdown))
+                    if (!string.IsNullOrEmpty(strErro))
                     {
-                        _logexec.AppendLine("Erro : SalvaImagemPadrao TIPO_DIRETORIO_ASSINATURA - " + auditshutdown);
+                        _logexec.AppendLine("Erro : SalvaImagemPadrao TIPO_DIRETORIO_ASSINATURA - " + strErro);
                         return false;
                     }
 
                         // Unlike logo and footer, every signature file in the listing is saved.
                         for (int recnt2 = 0; recnt2 <= ServicoWS.mFileInformation.Length - 1; recnt2++)
                         {
-                            if (System.IO.File.Exists(_dirapp  + "ass\\" + ServicoWS.mFileInformation[recnt2].Name))
+                            if (System.IO.File.Exists(_dirapp + TIPO_DIRETORIO_ASSINATURA + "\\" + ServicoWS.mFileInformation[recnt2].Name))
                             {
                                 #region atualiza imagem
-                                FileInfo txt_docass = new FileInfo(_dirapp  + "ass\\" + ServicoWS.mFileInformation[recnt2].Name);
+                                FileInfo txt_docass = new FileInfo(_dirapp + TIPO_DIRETORIO_ASSINATURA + "\\" + ServicoWS.mFileInformation[recnt2].Name);
                                 if ((DateTime.Parse(txt_docass.LastWriteTime.ToString("dd/MM/yyyy HH:mm"), _ci) < DateTime.Parse(ServicoWS.mFileInformation[recnt2].LastModified.ToString("dd/MM/yyyy HH:mm"), _ci)))
                                     if (!SaveFile(ServicoWS.mFileInformation[recnt2].Name,
                                             ServicoWS.mFileInformation[recnt2].FileContent,
@@ -824,11 +820,11 @@ namespace Captura.Core.Services
                     #endregion
                     #region Rodapé
 
-                    auditshutdown = "";
-                    ServicoWS.mFileInformation = ServicoWS.GetInstance().BrowseFolder( idusua, TIPO_DIRETORIO_RODAPE, cliente, "", ref off_rodape, ref auditshutdown);
-                    if (!String.IsNullOrEmpty(auditshutdown))
+                    strErro = "";
+                    ServicoWS.mFileInformation = ServicoWS.GetInstance().BrowseFolder( idusua, TIPO_DIRETORIO_RODAPE, cliente, "", ref off_rodape, ref strErro);
+                    if (!String.IsNullOrEmpty(strErro))
                     {
-                        _logexec.AppendLine("Erro : SalvaImagemPadrao TIPO_DIRETORIO_RODAPE - " + auditshutdown);
+                        _logexec.AppendLine("Erro : SalvaImagemPadrao TIPO_DIRETORIO_RODAPE - " + strErro);
                         return false;                        
                     }
                     if (ServicoWS.mFileInformation.Length != 0)
@@ -876,8 +872,7 @@ namespace Captura.Core.Services
         #region SaveFile
         /// <summary>
         /// Writes the bytes to SaveFilePath\Name. It returns false if the target leaves the app
-        /// folder, if the file is locked, or on error; the folder is created when needed. Content
-        /// must fit in an int length.
+        /// folder, if the file is locked, or on error; the folder is created when needed.
         /// </summary>
         private bool SaveFile(string Name, byte[] Content, string SaveFilePath)
         {
@@ -906,8 +901,7 @@ namespace Captura.Core.Services
 
                 // Create the Result file in Binary format and dump the bytes into that
                 fs = File.Open(SaveFilePath + Name, FileMode.Create, FileAccess.Write);
-                long lgtharry = Content.Length;
-                fs.Write(Content, 0, Convert.ToInt32(lgtharry));
+                fs.Write(Content, 0, Content.Length);
                 fs.Flush();
                 return true;
             }

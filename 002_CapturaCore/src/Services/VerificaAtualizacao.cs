@@ -39,11 +39,11 @@ namespace Captura.Core.Services
             string pass = "";
             string estado = "";
             string cidade = "";
-            string tipo = "";
-            int iddestino = 0;
-            string nivel = "";
-            string token = "";
-            int retlogin = 0;
+            string strCripto = "";
+            int sessao = 0;
+            string pais = "";
+            string strErro = "";
+            int idusua = 0;
             string versao_atualiza = "";
             string msgintra = "";
 
@@ -61,10 +61,10 @@ namespace Captura.Core.Services
 
                 //Verifica e autentica usuario
                 if (ServicoWS.GetInstance().Autenticacao(this._idsistema, _cdsistema, user, pass, msgintra, this._versao,
-                    ref retlogin, ref iddestino, nivel, estado, cidade, ref tipo, ref token) == "OK")
+                    ref idusua, ref sessao, pais, estado, cidade, ref strCripto, ref strErro) == "OK")
                 {
-                    // The tipo and token returned by sign-in are passed to the version check.
-                    if (ServicoWS.GetInstance().VerificarVersao(tipo, this._idsistema, ref versao_atualiza, ref token))
+                    // The strCripto and strErro returned by sign-in are passed to the version check.
+                    if (ServicoWS.GetInstance().VerificarVersao(strCripto, this._idsistema, ref versao_atualiza, ref strErro))
                     {
                         // Any version string that differs from the running one counts as an
                         // update, even an older one.
@@ -84,13 +84,12 @@ namespace Captura.Core.Services
                     }
                     else
                     {
-                        // On failure, the token out value is shown as the error text.
-                        MessageBox.Show("Não foi possivel verificar atualização : " + token, "Verificar versão");
+                        MessageBox.Show("Não foi possivel verificar atualização : " + strErro, "Verificar versão");
                     }
                 }
                 else
                 {
-                    MessageBox.Show("Não foi possivel efetuar autenticação : " + token, "Verificar versão");
+                    MessageBox.Show("Não foi possivel efetuar autenticação : " + strErro, "Verificar versão");
                 }
             }
             catch (Exception exc)
