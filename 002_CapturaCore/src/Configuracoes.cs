@@ -54,10 +54,7 @@ namespace Captura.Core
 
         public static string PegaTipoAutenticacao()
         {
-            string key = @"";
-
-            
-            key = @"SOFTWARE\SeldeTia\Captura SeldeTia\Configuracao";            
+            string key = @"SOFTWARE\SeldeTia\Captura SeldeTia\Configuracao";            
             RegistryKey registry = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(key);
 
             // pega o tipo de autenticacao. Se não tiver a chave 
@@ -88,10 +85,7 @@ namespace Captura.Core
         public static string PegaInstanciaSql()
         {
             string resposta = "";
-            string key = "";
-
-
-            key = @"SOFTWARE\SeldeTia\Captura SeldeTia";            
+            string key = @"SOFTWARE\SeldeTia\Captura SeldeTia";            
 
             using (RegistryKey registry = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(key))
                 resposta = (string)registry.GetValue("InstanciaSql");            
@@ -132,11 +126,11 @@ namespace Captura.Core
                     // selects a SQL login.
                     if (PegaTipoAutenticacao() == "WINDOWS")
                     {
-                        _return = "Data Source=" + System.Environment.MachineName.ToString() + PegaInstanciaSql() + ";Database=captura;Trusted_Connection=True";
+                        _return = "Data Source=" + System.Environment.MachineName + PegaInstanciaSql() + ";Database=captura;Trusted_Connection=True";
                     }
                     else
                     {
-                        _return = "Data Source=" + System.Environment.MachineName.ToString() + PegaInstanciaSql() + ";Database=captura;User ID=sa;Password=YOUR_PASSWORD_HERE";
+                        _return = "Data Source=" + System.Environment.MachineName + PegaInstanciaSql() + ";Database=captura;User ID=sa;Password=YOUR_PASSWORD_HERE";
                     }
 
                 }
@@ -202,9 +196,7 @@ namespace Captura.Core
             try
             {
                 string ret = "";
-                string key = @"";
-
-                key = @"SOFTWARE\SeldeTia\Captura SeldeTia";
+                string key = @"SOFTWARE\SeldeTia\Captura SeldeTia";
                 using (RegistryKey registry = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(key))
                     ret = (string)registry.GetValue("Caminho Inst");                
                                 
@@ -245,9 +237,7 @@ namespace Captura.Core
             try
             {
                 string ret = "";
-                string key = @"";
-
-                key = @"SOFTWARE\SeldeTia\Captura SeldeTia\Configuracao";
+                string key = @"SOFTWARE\SeldeTia\Captura SeldeTia\Configuracao";
                 using (RegistryKey registry = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(key))
                     ret = (string)registry.GetValue("Caminho DB");
 

@@ -17,17 +17,17 @@ namespace Captura.Core
         public static string ExtraiNomeArquivo(string nomeArqCompleto)
         {
             int posicao;
-            int re3;
-            re3 = 0;
+            int inicio;
+            inicio = 0;
             // Only text after the last backslash remains, e.g. "C:\a\b.txt" gives "b.txt"; a name
             // without one is returned whole.
-            posicao = nomeArqCompleto.IndexOf("\\", re3);
+            posicao = nomeArqCompleto.IndexOf("\\", inicio);
             while (posicao != -1)
             {
-                re3 = posicao + 1;
-                posicao = nomeArqCompleto.IndexOf("\\", re3);
+                inicio = posicao + 1;
+                posicao = nomeArqCompleto.IndexOf("\\", inicio);
             }
-            return nomeArqCompleto.Substring(re3);
+            return nomeArqCompleto.Substring(inicio);
 
         }
 

@@ -168,7 +168,7 @@ namespace Captura.Core.BD
                 }
                 else
                 {
-                    itemPersistenciaSP.Value = (string)valorItem;
+                    itemPersistenciaSP.Value = valorItem;
                 }
             }
 
@@ -269,7 +269,6 @@ namespace Captura.Core.BD
         private string MontarSqlAlteracao()
         {
             String sSQL = "";
-            sSQL += "";
 
             sSQL = sSQL + "UPDATE " + this.TabelaPersistencia + " SET ";
             sSQL = sSQL + this.ListarItens("U");
@@ -296,7 +295,6 @@ namespace Captura.Core.BD
         {
             String sSQL = "";
             
-            sSQL += "";
             sSQL = sSQL + "SELECT COUNT(1) FROM " + this.TabelaPersistencia;
             sSQL = sSQL + " WHERE " + this.CondicaoPersistencia;
             return sSQL;
@@ -319,7 +317,6 @@ namespace Captura.Core.BD
         private string MontarSqlExclusao()
         {
             String sSQL = "";
-            sSQL += "";
             sSQL = sSQL + "DELETE FROM " + this.TabelaPersistencia;
             sSQL = sSQL + " WHERE " + this.CondicaoPersistencia;
 

@@ -91,7 +91,7 @@ namespace Captura.Core.Services
                         // Covertendo o documento 
                         vlrstatus=vlrstatus+1;
                         if (this._lblstatus != null)
-                            this._lblstatus.Text = "Convertendo documento : " + _doc.Documento.ToString();
+                            this._lblstatus.Text = "Convertendo documento : " + _doc.Documento;
                         _geraDoc = new GeraDoc(this._usuario, this._pathapp);
                         _geraDoc.CriaDocumento(_doc);
 
@@ -219,14 +219,8 @@ namespace Captura.Core.Services
             //Adicionando a licença do expert pdf
             pdfConverter.LicenseKey = licenseKey;
 
-            // Carrega URL 
-            string Url = arquivo;
-
             // Gera PDF e salva em memoria. 
-            byte[] downloadBytes = pdfConverter.GetPdfBytesFromUrl(Url);
-
-            // Salva em memoria
-            MemoryStream stream = new MemoryStream(downloadBytes);
+            byte[] downloadBytes = pdfConverter.GetPdfBytesFromUrl(arquivo);
 
             //Salva PDF no disco.
             File.WriteAllBytes(dest, downloadBytes);

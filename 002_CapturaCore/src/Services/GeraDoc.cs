@@ -206,7 +206,7 @@ namespace Captura.Core.Services {
             string lcFileName;
 
             var _imagemlogo = _logopathRP + cliente + ".gif";
-            var _imagemfundo = _rodapepathRP + cliente + "-rodape.gif";
+            var _imagemrodape = _rodapepathRP + cliente + "-rodape.gif";
 
             FileInfo fileInfo = new FileInfo(_docfile);
             lcFileName = fileInfo.DirectoryName + "\\TMP_" + fileInfo.Name;
@@ -221,8 +221,8 @@ namespace Captura.Core.Services {
                 if (File.Exists(_imagemlogo)) {
                     document.AddHeaderImage(_imagemlogo, PDFHAlignment.HALeft, PDFVAlignment.VATop, lcPages);
                 }
-                if (File.Exists(_imagemfundo)) {
-                    document.AddFooterImage(_imagemfundo, PDFHAlignment.HALeft, PDFVAlignment.VATop, lcPages);
+                if (File.Exists(_imagemrodape)) {
+                    document.AddFooterImage(_imagemrodape, PDFHAlignment.HALeft, PDFVAlignment.VATop, lcPages);
                 }
                 document.Save(lcFileName);
             }
@@ -349,7 +349,7 @@ namespace Captura.Core.Services {
             string Tag = "<div style='page-break-before:always;'>&nbsp;</div>";
             string sTextoQuebra = "<br style=\'page-break-before:always;\'>";
             if (Inicio == 0) {
-                Inicio = Strings.InStr(StrTexto.ToString(), "<br style=\"page-break-before:always;\">", CompareMethod.Text);
+                Inicio = Strings.InStr(StrTexto, "<br style=\"page-break-before:always;\">", CompareMethod.Text);
                 Tag = "<div style='page-break-before:always;'>&nbsp;</div>";
                 sTextoQuebra = "<br style=\"page-break-before:always;\">";
             }

@@ -39,7 +39,7 @@ namespace Captura.Core.Services
             // Login must not be null; blank or whitespace-only logins are refused.
             if (this._pasta.Login.Trim() == string.Empty)
             {
-                throw new CampoObrigatorioException(string.Format("O campo \"{0}\" é obrigatório.", "Login"));
+                throw new CampoObrigatorioException(string.Format(MensagensExcecao.MSG_CAMPO_OBRIGATORIO, "Login"));
             }        
             _pastaDAO.PersistirPasta(_pasta);
         }

@@ -40,7 +40,7 @@ namespace Captura.Core.Services
             // NullReferenceException.
             if (this._usuario.Login.Trim() == string.Empty)
             {
-                throw new CampoObrigatorioException(string.Format("O campo \"{0}\" é obrigatório.", "Login"));
+                throw new CampoObrigatorioException(string.Format(MensagensExcecao.MSG_CAMPO_OBRIGATORIO, "Login"));
             }        
             _userDAO.PersistirUsuario(_usuario);
         }
