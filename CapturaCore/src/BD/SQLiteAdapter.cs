@@ -42,10 +42,8 @@ namespace Captura.Core.BD
             // The connection is left closed: the adapter opens and closes it on each Fill or
             // Update, so it must not be disposed here.
             var conn = new SQLiteConnection(Configuracoes.StringDeConexao);
-            SQLiteDataAdapter retorno;
-            retorno = new SQLiteDataAdapter(sql, conn);
 
-            return retorno;
+            return new SQLiteDataAdapter(sql, conn);
         }
 
         public SQLiteConnection GetConnection()
